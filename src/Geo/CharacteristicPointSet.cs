@@ -78,6 +78,7 @@ namespace Quarovan.WTIStability.Data.Geo
                 // Both the geometry points and the annotations are sorted by X, so the two lists
                 // stay in matching order.
                 Geometry.SortPointsByXAscending();
+                Geometry.Points.Sort();
             }
 
             annotations.Sort();

@@ -82,11 +82,11 @@ namespace Quarovan.WTIStability.Data.Geo
         }
 
         /// <summary>
-        /// Any direction other than LeftToRight returns the stored end point as the head.
+        /// Any direction other than Forward returns the stored end point as the head.
         /// </summary>
         public Point2D GetHeadPoint(CurveDirection aDirection)
         {
-            if (aDirection == CurveDirection.LeftToRight)
+            if (aDirection == CurveDirection.Forward)
             {
                 return headPoint;
             }
@@ -95,7 +95,7 @@ namespace Quarovan.WTIStability.Data.Geo
 
         public Point2D GetEndPoint(CurveDirection aDirection)
         {
-            if (aDirection == CurveDirection.LeftToRight)
+            if (aDirection == CurveDirection.Forward)
             {
                 return endPoint;
             }

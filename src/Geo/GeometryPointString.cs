@@ -608,8 +608,8 @@ namespace Quarovan.WTIStability.Data.Geo
                 result.calcPoints.Add(lastPoint);
             }
 
-            // This rebuilds this instance's Points from its calcPoints, not the result's.
-            this.SyncPoints();
+            // The part's Points are rebuilt from its calcPoints; this instance is left as it is.
+            result.SyncPoints();
 
             return result;
         }
@@ -640,7 +640,7 @@ namespace Quarovan.WTIStability.Data.Geo
             this.CondensePoints(); // we must condense first because else we wont be able to remove secuences
 
             // Store the points from the loop in a new loop until it is complete
-            for (var i = this.calcPoints.Count - 2; i > 1; i--)
+            for (var i = this.calcPoints.Count - 2; i >= 1; i--)
             {
                 // Calculate the parameters
                 double longitudinalCurrent = (this.calcPoints[i].Z - this.calcPoints[i - 1].Z) / (this.calcPoints[i].X - this.calcPoints[i - 1].X);

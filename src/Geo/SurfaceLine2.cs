@@ -22,7 +22,7 @@ namespace Quarovan.WTIStability.Data.Geo
             // through the CharacteristicPoints setter rule that ties the two together.
             geometry = new GeometryPointString();
             // GeometryMustContainPoint is set on the point set here, before any points are added.
-            characteristicPoints = new CharacteristicPointSet()
+            CharacteristicPoints = new CharacteristicPointSet()
             {GeometryMustContainPoint = true};
             LandwardDirection = LandwardDirection.PositiveX;
             Name = LocalizationManager.GetTranslatedText(this, "DefaultNameSurfaceLine2");

@@ -33,7 +33,7 @@ namespace Quarovan.WTIStability.Data.Standard
                     cloneofvalidationitems.AddRange((ICollection)source);
                     foreach (var item in cloneofvalidationitems)
                     {
-                        result.AddRange(ValidateItem(item, validatedItems));
+                        result.AddRange(Validate(item, validatedItems));
                     }
 
                     return result.ToArray();
@@ -69,10 +69,9 @@ namespace Quarovan.WTIStability.Data.Standard
                     {
                         var propertyValue = property.GetValue(source, null);
 
-                        var id = "";
-                        // The id is always empty, so the label comes from the lookup for the type
-                        // with an empty id, or from the property name when that lookup returns
-                        // null.
+                        var id = property.Name;
+                        // The label is the translation of the property name, or the name itself
+                        // where no translation exists.
                         var translateText = LocalizationManager.GetTranslatedText(source.GetType(), id);
 
                         if (propertyValue is IList)
@@ -98,7 +97,7 @@ namespace Quarovan.WTIStability.Data.Standard
                     {
                         var propertyValue = property.GetValue(source, null);
 
-                        var id = "";
+                        var id = property.Name;
                         var translateText = LocalizationManager.GetTranslatedText(source.GetType(), id);
 
                         if (propertyValue is Array)
