@@ -45,6 +45,7 @@ namespace Quarovan.WTIStability.Data.Tests
             Assert.Equal(new[] { 4.0 }, peak.GetAllZatXForLine(4));
             Assert.Equal(new[] { 2.0 }, peak.GetAllZatXForLine(2));
             Assert.Equal(new[] { 2.0, 0 }, peak.GetAllZatXForSurface(2));
+            Assert.Equal(new[] { 0.0 }, peak.GetAllZatXForSurface(8));
         }
 
         [Fact]
