@@ -87,7 +87,9 @@ namespace Quarovan.WTIStability.Data.Geo
         public void Annotate(int index, CharacteristicPointType characteristicPointType)
         {
             // Changing the type here can clear the same type on another point through
-            // UpdateTypeCache.
+            // UpdateTypeCache. The old type leaves the cache, since this point no longer carries
+            // it.
+            typeCache.Remove(annotations[index].CharacteristicPointType);
             annotations[index].CharacteristicPointType = characteristicPointType;
             UpdateTypeCache(annotations[index]);
         }

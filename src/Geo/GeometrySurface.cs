@@ -114,17 +114,15 @@ namespace Quarovan.WTIStability.Data.Geo
 
             GeometryPointString topGeometrySurface = new GeometryPointString();
 
-            // The loop is walked forwards, wrapping at the end, from the top-left corner to the
-            // top-right corner. This gives the top only if the loop runs in that direction, and it
-            // never ends if topRight is not in the loop.
+            // The loop is walked, wrapping at its ends, from the top-left corner to the top-right
+            // corner in the direction that runs along the top. It never ends if topRight is not in
+            // the loop.
+            int step = this.DetermineWalkStep();
             int index = this.OuterLoop.CalcPoints.IndexOf(topLeft);
             while (!topGeometrySurface.CalcPoints.Contains(topRight))
             {
-                topGeometrySurface.CalcPoints.Add(this.OuterLoop.CalcPoints[index++]);
-                if (index >= this.OuterLoop.CalcPoints.Count)
-                {
-                    index = 0;
-                }
+                topGeometrySurface.CalcPoints.Add(this.OuterLoop.CalcPoints[index]);
+                index = (index + step + this.OuterLoop.CalcPoints.Count) % this.OuterLoop.CalcPoints.Count;
             }
 
             for (int j = 0; j < topGeometrySurface.CalcPoints.Count; j++)
@@ -150,16 +148,14 @@ namespace Quarovan.WTIStability.Data.Geo
 
             GeometryPointString bottomGeometrySurface = new GeometryPointString();
 
-            // The walk from bottom-right to bottom-left, in loop order, is the lower side when the
-            // top is found by walking from left to right.
+            // The walk from bottom-right to bottom-left, in the direction the top is walked from
+            // left to right, is the lower side.
+            int step = this.DetermineWalkStep();
             int index = this.OuterLoop.CalcPoints.IndexOf(bottomRight);
             while (!bottomGeometrySurface.CalcPoints.Contains(bottomLeft))
             {
-                bottomGeometrySurface.CalcPoints.Add(this.OuterLoop.CalcPoints[index++]);
-                if (index >= this.OuterLoop.CalcPoints.Count)
-                {
-                    index = 0;
-                }
+                bottomGeometrySurface.CalcPoints.Add(this.OuterLoop.CalcPoints[index]);
+                index = (index + step + this.OuterLoop.CalcPoints.Count) % this.OuterLoop.CalcPoints.Count;
             }
 
             for (int j = 0; j < bottomGeometrySurface.CalcPoints.Count; j++)
@@ -171,6 +167,24 @@ namespace Quarovan.WTIStability.Data.Geo
             bottomGeometrySurface.CalcPoints.Reverse();
 
             return bottomGeometrySurface;
+        }
+
+        /// <summary>
+        /// Determines the step through the outer loop's points that runs along its top from left
+        /// to right: 1 when the loop turns clockwise, -1 when it turns anticlockwise.
+        /// </summary>
+        /// <returns>1 or -1, by the sign of the loop's area</returns>
+        private int DetermineWalkStep()
+        {
+            List<Point2D> points = this.OuterLoop.CalcPoints;
+            double twiceArea = 0;
+            for (int i = 0; i < points.Count; i++)
+            {
+                Point2D next = points[(i + 1) % points.Count];
+                twiceArea += points[i].X * next.Z - next.X * points[i].Z;
+            }
+
+            return twiceArea < 0 ? 1 : -1;
         }
     }
 }

@@ -94,7 +94,7 @@ namespace Quarovan.WTIStability.Data.Geo
         {
             if (needed)
             {
-                polygon.CalcPoints.Remove(polygon.CalcPoints[polygon.CalcPoints.Count - 1]);
+                polygon.CalcPoints.RemoveAt(polygon.CalcPoints.Count - 1);
             }
         }
 

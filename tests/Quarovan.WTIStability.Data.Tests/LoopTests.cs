@@ -27,9 +27,13 @@ namespace Quarovan.WTIStability.Data.Tests
             Assert.True(loop.IsPointInLoopArea(new Point2D(5, 2)));
             Assert.False(loop.IsPointInLoopArea(new Point2D(15, 2)));
             Assert.Equal(PointInPolygon.OnPolygonEdge, Routines2D.CheckIfPointIsInPolygon(loop, 5, 0));
-            Assert.Equal(4, loop.CalcPoints.Count);
+            Assert.Equal(new[] { 0.0, 0, 0, 5, 10, 5, 10, 0 }, Coordinates(loop.CalcPoints));
 
             var surface = new GeometrySurface(loop);
+            Assert.Equal(new[] { 0.0, 5, 10, 5 }, Coordinates(surface.DetermineTopGeometrySurface().CalcPoints));
+            Assert.Equal(new[] { 0.0, 0, 10, 0 }, Coordinates(surface.DetermineBottomGeometrySurface().CalcPoints));
+
+            loop.CalcPoints.Reverse();
             Assert.Equal(new[] { 0.0, 5, 10, 5 }, Coordinates(surface.DetermineTopGeometrySurface().CalcPoints));
             Assert.Equal(new[] { 0.0, 0, 10, 0 }, Coordinates(surface.DetermineBottomGeometrySurface().CalcPoints));
         }

@@ -58,6 +58,9 @@ namespace Quarovan.WTIStability.Data.Tests
             line.CharacteristicPoints.GetGeometryPoint(CharacteristicPointType.DikeLine).X = double.NaN;
             Assert.True(line.HasAnnotation(CharacteristicPointType.DikeLine));
             Assert.False(line.IsDefined(CharacteristicPointType.DikeLine));
+
+            line.CharacteristicPoints.Annotate(2, CharacteristicPointType.None);
+            Assert.False(line.HasAnnotation(CharacteristicPointType.DikeTopAtRiver));
         }
 
         [Fact]
