@@ -141,8 +141,10 @@ namespace Quarovan.WTIStability.Data.Standard
 
             foreach (var res in goodTranslations)
             {
-                Stream stream = assembly.GetManifestResourceStream(res);
-                LoadDictionary(assembly, stream);
+                using (Stream stream = assembly.GetManifestResourceStream(res))
+                {
+                    LoadDictionary(assembly, stream);
+                }
             }
             return;
         }

@@ -19,14 +19,14 @@ namespace Quarovan.WTIStability.Data.Standard
 
         public static bool AlmostEquals(this double double1, double double2, double precision)
         {
-            // Two NaN values count as equal here, unlike with ==. Two equal infinities do not,
-            // since their difference is NaN.
+            // Two NaN values count as equal here, unlike with ==. Two equal infinities are equal
+            // too, although their difference is NaN.
             if(double.IsNaN(double1) && double.IsNaN(double2))
                 return true;
             if(double.IsNaN(double1) || double.IsNaN(double2))
                 return false;
             
-            return (Math.Abs(double1 - double2) <= precision);
+            return double1 == double2 || (Math.Abs(double1 - double2) <= precision);
         }
         /// <summary>
         /// Clones the properties.

@@ -4,8 +4,8 @@ using System.Runtime.CompilerServices;
 namespace Quarovan.WTIStability.Data.Standard
 {
     /// <summary>
-    /// Comparison is by identity. Hashing with the object's own hash code still agrees, since one
-    /// reference always hashes alike.
+    /// Comparison is by identity, and hashing follows the reference, not the value, so an object
+    /// keeps its hash when its value changes.
     /// </summary>
     public class ReferenceEqualityComparer : EqualityComparer<object>
     {
@@ -18,7 +18,7 @@ namespace Quarovan.WTIStability.Data.Standard
         {
             if(obj == null)
                 return 0;
-            return obj.GetHashCode();
+            return RuntimeHelpers.GetHashCode(obj);
         }
     }
 }

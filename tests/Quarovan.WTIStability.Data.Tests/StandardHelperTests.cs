@@ -121,6 +121,12 @@ namespace Quarovan.WTIStability.Data.Tests
             Assert.True(comparer.Equals(text, text));
             Assert.False(comparer.Equals(text, equalText));
             Assert.Equal(0, comparer.GetHashCode(null));
+
+            // A UriBuilder hashes by its value, which changes with its path.
+            var address = new UriBuilder("http://localhost/dike");
+            var set = new HashSet<object>(comparer) { address };
+            address.Path = "polder";
+            Assert.Contains(address, set);
         }
 
         [Fact]
