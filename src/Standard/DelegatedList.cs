@@ -49,11 +49,10 @@ namespace Quarovan.WTIStability.Data.Standard
             }
             set
             {
-                var item = value;
-                base[index] = item;
+                base[index] = value;
                 // The delegate runs for every item assigned by index, as for a newly added item,
                 // after the item is stored.
-                InvokeAddMethod(item);
+                InvokeAddMethod(value);
             }
         }
 
@@ -74,8 +73,7 @@ namespace Quarovan.WTIStability.Data.Standard
 
         public override bool Remove(T item)
         {
-            var result = base.Remove(item);
-            return result;
+            return base.Remove(item);
         }
 
         #endregion

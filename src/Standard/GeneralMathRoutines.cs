@@ -8,8 +8,7 @@ namespace Quarovan.WTIStability.Data.Standard
         {
             // A fraction of 0 gives v0 and 1 gives v1; values outside 0 to 1 extrapolate, for
             // example v0 2, v1 4, fraction 1.5 gives 5.
-            Double dValue = (1 - fraction) * v0 + fraction * v1;
-            return(dValue);
+            return (1 - fraction) * v0 + fraction * v1;
         }
     }
 }

@@ -146,15 +146,14 @@ namespace Quarovan.WTIStability.Data.Standard
                     LoadDictionary(assembly, stream);
                 }
             }
-            return;
         }
 
-        private static void LoadDictionary(Assembly assembly, Stream translatedXmlFilePath)
+        private static void LoadDictionary(Assembly assembly, Stream translatedXmlStream)
         {
             CreateTables(assembly);
             Dictionary<string, TranslateInfo> translations = Translations[assembly];
 
-            XmlReader reader = XmlReader.Create(translatedXmlFilePath);
+            XmlReader reader = XmlReader.Create(translatedXmlStream);
             XmlDocument doc = new XmlDocument();
 
             doc.Load(reader);

@@ -66,10 +66,9 @@ namespace Quarovan.WTIStability.Data.Standard
                     // A null origin copies nothing and raises no error.
                     if (origin!= null && propertyInfo.CanWrite)
                     {
-                        var propertyInfol = propertyInfo;
                         // A value comes only from a readable origin property with the same name
                         // and exactly the same type. Reference-type values are shared, not cloned.
-                        origin.GetType().GetProperties().Where(x => x.CanRead && x.Name == propertyInfol.Name && x.PropertyType == propertyInfol.PropertyType).ToList().ForEach(x => propertyInfol.SetValue(destination, x.GetValue(origin, null), null));
+                        origin.GetType().GetProperties().Where(x => x.CanRead && x.Name == propertyInfo.Name && x.PropertyType == propertyInfo.PropertyType).ToList().ForEach(x => propertyInfo.SetValue(destination, x.GetValue(origin, null), null));
                     }
                 }
             }

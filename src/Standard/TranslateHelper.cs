@@ -16,16 +16,13 @@ namespace Quarovan.WTIStability.Data.Standard
 
     public class TranslateInfo
     {
-        /// <summary>
-        /// The Id property stores its value in this field despite the field's name.
-        /// </summary>
-        private string languageType = "";
+        private string id = "";
         private readonly Dictionary<LanguageType, string> languageTable = new Dictionary<LanguageType, string>();
 
         public string Id
         {
-            get { return languageType; }
-            set { languageType = value; }
+            get { return id; }
+            set { id = value; }
         }
 
         public string this[LanguageType language]

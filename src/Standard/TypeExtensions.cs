@@ -47,17 +47,17 @@ namespace Quarovan.WTIStability.Data.Standard
         {
             if (!ValidationProperties.ContainsKey(type))
             {
-                var methodInfo = new List<BindPropertyInfo>();
+                var propertyInfo = new List<BindPropertyInfo>();
 
                 foreach (BindPropertyInfo info in PropertyInfoSupport.GetMembers(type))
                 {
                     if (info.MemberType == MemberTypes.Property && Attribute.IsDefined(info, typeof(ValidateAttribute), true))
                     {
-                        methodInfo.Add(info);
+                        propertyInfo.Add(info);
                     }
                 }
 
-                ValidationProperties[type] = methodInfo.ToArray();
+                ValidationProperties[type] = propertyInfo.ToArray();
             }
 
             return ValidationProperties[type];

@@ -163,13 +163,10 @@ namespace Quarovan.WTIStability.Data.Standard.Reflection
         {
             // other must not be null. The name comparison uses the current culture, so sort order
             // can differ between cultures.
-            var yourPrimaryRank = other.primaryRank;
-            var ySecondaryRank = other.secondaryRank;
-
-            if (this.primaryRank != yourPrimaryRank)
-                return this.primaryRank.CompareTo(yourPrimaryRank);
-            if (this.secondaryRank != ySecondaryRank)
-                return this.secondaryRank.CompareTo(ySecondaryRank);
+            if (this.primaryRank != other.primaryRank)
+                return this.primaryRank.CompareTo(other.primaryRank);
+            if (this.secondaryRank != other.secondaryRank)
+                return this.secondaryRank.CompareTo(other.secondaryRank);
 
             return Name.CompareTo(other.Name);
         }
