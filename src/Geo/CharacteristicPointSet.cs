@@ -202,7 +202,7 @@ namespace Quarovan.WTIStability.Data.Geo
 
         public bool Remove(CharacteristicPoint item)
         {
-            bool removed = PerformCollectionRemoveWithEvents(annotations, item);
+            bool removed = PerformCollectionRemove(annotations, item);
             if (removed)
             {
                 // Drops the cache entry for the removed point's type even if another annotation
@@ -213,7 +213,7 @@ namespace Quarovan.WTIStability.Data.Geo
                 if (GeometryMustContainPoint && Geometry != null && Geometry.Points.Contains(item.GeometryPoint)
                     && !annotations.Any(cp => ReferenceEquals(cp.GeometryPoint, item.GeometryPoint)))
                 {
-                    PerformCollectionRemoveWithEvents(Geometry.Points, item.GeometryPoint);
+                    PerformCollectionRemove(Geometry.Points, item.GeometryPoint);
                 }
             }
             return removed;
@@ -261,8 +261,8 @@ namespace Quarovan.WTIStability.Data.Geo
             // new point can be placed before it in Geometry.Points. For example, inserting at
             // annotation index 2 puts the point just before annotation 2's old geometry point;
             // inserting at the end appends it.
-            var tmp = index < annotations.Count ? annotations[index].GeometryPoint : null;
-            PerformListInsertWithEvents(annotations, item, index);
+            var geometryPointAtIndex = index < annotations.Count ? annotations[index].GeometryPoint : null;
+            PerformListInsert(annotations, item, index);
 
             //make sure to add the characteristicpoint point to the point string in the participating series
 
@@ -270,18 +270,18 @@ namespace Quarovan.WTIStability.Data.Geo
                 !Geometry.Points.Contains(item.GeometryPoint))
             {
                 var i = Geometry.Points.Count;
-                if (tmp != null)
+                if (geometryPointAtIndex != null)
                 {
                     for (var j=0; j < Geometry.Points.Count; j++)
                     {
-                        if (ReferenceEquals(Geometry.Points[j], tmp))
+                        if (ReferenceEquals(Geometry.Points[j], geometryPointAtIndex))
                         {
                             i = j;
                             break;
                         }
                     }
                 }
-                PerformListInsertWithEvents(Geometry.Points, item.GeometryPoint, i);
+                PerformListInsert(Geometry.Points, item.GeometryPoint, i);
             }
 
             // Runs after the geometry insert so that contained points keep their own Z and only
@@ -309,8 +309,7 @@ namespace Quarovan.WTIStability.Data.Geo
         #endregion
 
         #region private helper methods
-        // Plain insert. The name refers to events, but none are raised here.
-        private static void PerformListInsertWithEvents<T>(IList<T> list, T item, int index)
+        private static void PerformListInsert<T>(IList<T> list, T item, int index)
         {
             list.Insert(index, item);
         }
@@ -322,10 +321,9 @@ namespace Quarovan.WTIStability.Data.Geo
         /// <param name="list">The list.</param>
         /// <param name="item">The item to remove.</param>
         /// <returns><c>true</c> if the item was removed; otherwise <c>false</c>.</returns>
-        private static bool PerformCollectionRemoveWithEvents<T>(ICollection<T> list, T item)
+        private static bool PerformCollectionRemove<T>(ICollection<T> list, T item)
         {
-            bool removed = list.Remove(item);
-            return removed;
+            return list.Remove(item);
         }
 
         private void UpdateCharacteristicPointHeight(CharacteristicPoint characteristicPoint)

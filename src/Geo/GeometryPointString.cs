@@ -294,10 +294,10 @@ namespace Quarovan.WTIStability.Data.Geo
 
                 if (distanceToCurrent >= 0.0 && distanceToNext >= 0.0)
                 {
-                    // av is the fraction of the way from current to next. Example: x = 2 on the
-                    // segment (0, 10) to (4, 18) gives av = 0.5 and z = 14.
-                    var av = distanceToCurrent / (distanceToCurrent + distanceToNext);
-                    return (1.0 - av) * current.Z + av * next.Z;
+                    // fraction is the part of the way from current to next. Example: x = 2 on the
+                    // segment (0, 10) to (4, 18) gives fraction = 0.5 and z = 14.
+                    var fraction = distanceToCurrent / (distanceToCurrent + distanceToNext);
+                    return (1.0 - fraction) * current.Z + fraction * next.Z;
                 }
             }
 
@@ -317,20 +317,20 @@ namespace Quarovan.WTIStability.Data.Geo
             while (i < this.calcPoints.Count - 1)
             {
                 var current = this.calcPoints[i];
-                double tx1 = x - current.X;
+                double distanceToCurrent = x - current.X;
                 var next = this.calcPoints[i + 1];
-                double tx2 = next.X - x;
+                double distanceToNext = next.X - x;
 
                 // An x at or before the current point, within epsilon, snaps to the current z.
-                if (tx1 < epsilon)
+                if (distanceToCurrent < epsilon)
                 {
                     return current.Z;
                 }
 
-                if (tx2 >= epsilon)
+                if (distanceToNext >= epsilon)
                 {
-                    double av = tx1 / (tx1 + tx2);
-                    return (1.0 - av) * current.Z + av * next.Z;
+                    double fraction = distanceToCurrent / (distanceToCurrent + distanceToNext);
+                    return (1.0 - fraction) * current.Z + fraction * next.Z;
                 }
 
                 // Past the end of the last segment, the z of the last point is returned.
@@ -762,20 +762,20 @@ namespace Quarovan.WTIStability.Data.Geo
                     next = this.calcPoints[i + 1];
                 }
 
-                double tx1 = x - current.X;
-                double tx2 = next.X - x;
+                double distanceToCurrent = x - current.X;
+                double distanceToNext = next.X - x;
 
                 var used = false;
 
                 // When x falls on a shared vertex, its z is added by both neighbouring segments;
                 // Distinct removes the exact duplicates.
-                if (Math.Abs(tx1) < epsilon)
+                if (Math.Abs(distanceToCurrent) < epsilon)
                 {
                     result.Add(current.Z);
                     used = true;
                 }
 
-                if (Math.Abs(tx2) < epsilon)
+                if (Math.Abs(distanceToNext) < epsilon)
                 {
                     result.Add(next.Z);
                     used = true;
@@ -783,18 +783,18 @@ namespace Quarovan.WTIStability.Data.Geo
 
                 if (!used)
                 {
-                    if (tx1 > 0.0 && tx2 > 0.0)
+                    if (distanceToCurrent > 0.0 && distanceToNext > 0.0)
                     {
-                        var av = tx1 / (tx1 + tx2);
-                        result.Add((1.0 - av) * current.Z + av * next.Z);
+                        var fraction = distanceToCurrent / (distanceToCurrent + distanceToNext);
+                        result.Add((1.0 - fraction) * current.Z + fraction * next.Z);
                     }
 
                     // This covers segments drawn right to left, which the closing segment of a
                     // surface often is.
-                    if (tx1 < 0.0 && tx2 < 0.0)
+                    if (distanceToCurrent < 0.0 && distanceToNext < 0.0)
                     {
-                        var av = tx2 / (tx2 + tx1);
-                        result.Add((1.0 - av) * next.Z + av * current.Z);
+                        var fraction = distanceToNext / (distanceToNext + distanceToCurrent);
+                        result.Add((1.0 - fraction) * next.Z + fraction * current.Z);
                     }
                 }
             }
@@ -819,12 +819,12 @@ namespace Quarovan.WTIStability.Data.Geo
             double dz = Math.Abs(current.Z - z);
             double dzNext = Math.Abs(next.Z - z);
 
-            var cmsc = dz < epsilon ? 0 : Math.Sign(current.Z - z);
-            var nmsc = dzNext < epsilon ? 0 : Math.Sign(next.Z - z);
+            var currentSign = dz < epsilon ? 0 : Math.Sign(current.Z - z);
+            var nextSign = dzNext < epsilon ? 0 : Math.Sign(next.Z - z);
 
             // Only when both ends are strictly above z, or both strictly below, is the segment not
             // crossing; touching within epsilon counts as crossing, and a NaN z matches nothing.
-            return cmsc == nmsc && cmsc != 0;
+            return currentSign == nextSign && currentSign != 0;
         }
 
         /// <summary>
@@ -848,11 +848,11 @@ namespace Quarovan.WTIStability.Data.Geo
                 return next.X;
             }
 
-            // al is measured from current. Example: z = 5 between z values 4 and 8 gives al = 1 /
-            // 4, so x lies a quarter of the way from current.X to next.X.
-            double al = dz / (dz + dzNext);
+            // fraction is measured from current. Example: z = 5 between z values 4 and 8 gives
+            // fraction = 1 / 4, so x lies a quarter of the way from current.X to next.X.
+            double fraction = dz / (dz + dzNext);
 
-            return GeneralMathRoutines.LinearInterpolate(current.X, next.X, al);
+            return GeneralMathRoutines.LinearInterpolate(current.X, next.X, fraction);
         }
 
         /// <summary>
@@ -884,8 +884,8 @@ namespace Quarovan.WTIStability.Data.Geo
         /// <param name="allowDuplicates">flag that determines whether to filter out duplicate intersection points or not</param>
         private static void DoIntersectAndAddToCollection(Line line, Point2D begin, Point2D end, ICollection<Point2D> intersectionPointsWithLine, bool allowDuplicates)
         {
-            var l = new Line { BeginPoint = begin, EndPoint = end };
-            Point2D intersectionPoint = l.GetIntersectPointXz(line);
+            var segment = new Line { BeginPoint = begin, EndPoint = end };
+            Point2D intersectionPoint = segment.GetIntersectPointXz(line);
             if (intersectionPoint != null)
             {
                 // only add when not present and not allow duplicates

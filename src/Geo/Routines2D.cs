@@ -61,13 +61,10 @@ namespace Quarovan.WTIStability.Data.Geo
             //Is de z-coordinaat van het bovenstaande punt binnen de minimum- en maximum z-coordinaten van
             //de lijn?
 
-            double xIntersectionSegment = pointX;
-            double zIntersectionSegment = pointZ;
-
             // The comparisons are strict, so a point exactly tolerance away from the box edge
             // counts as outside.
-            if ((xIntersectionSegment <= minX) || (xIntersectionSegment >= maxX) ||
-                (zIntersectionSegment <= minZ) || (zIntersectionSegment >= maxZ))
+            if ((pointX <= minX) || (pointX >= maxX) ||
+                (pointZ <= minZ) || (pointZ >= maxZ))
             {
                 return false;
             }
@@ -77,7 +74,7 @@ namespace Quarovan.WTIStability.Data.Geo
             double b = linePoint2X - linePoint1X;
             double c = -(a * linePoint1X + b * linePoint1Z);
 
-            double num = (a * xIntersectionSegment) + (b * zIntersectionSegment) + c;
+            double num = (a * pointX) + (b * pointZ) + c;
 
             // Dividing by the segment length turns the implicit value into a signed perpendicular
             // distance. For point (1,0.5) on (0,0)-(2,0): 2*0.5/2 = 0.5.
@@ -275,13 +272,12 @@ namespace Quarovan.WTIStability.Data.Geo
         {
             // Builds the line X*x + Y*z = Z from two points, with normal (dz, -dx). For
             // (0,0)-(1,1) this gives X=1, Y=-1, Z=0.
-            LineConstant toReturn = new LineConstant
+            return new LineConstant
             {
                 X = point2Z - point1Z,
                 Y = -(point2X - point1X),
                 Z = (point2Z - point1Z) * point1X - (point2X - point1X) * point1Z
             };
-            return toReturn;
         }
 
         /// <summary>
@@ -348,8 +344,7 @@ namespace Quarovan.WTIStability.Data.Geo
         {
             double deltaX = aX1 - aX2;
             double deltaY = aY1 - aY2;
-            double distance = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
-            return distance;
+            return Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
         }
 
         private static LineIntersection DetermineIf2DLinesIntersectStrickly(double point1X, double point1Z, double point2X, double point2Z,
@@ -435,7 +430,7 @@ namespace Quarovan.WTIStability.Data.Geo
 
                 if ((maxX <= minXSecond) || (minX >= maxXSecond))
                 {
-                    areEqual = false; ;
+                    areEqual = false;
                 }
             }
 
