@@ -31,7 +31,7 @@ namespace Quarovan.WTIStability.Data.Geo
         {
             // Items added through ConsolidationValues go into the dictionary, so deserialized
             // lists repopulate the matrix.
-            consolidationValues.AddMethod = new SingleArgumentDelegate<ConsolidationValue>(AddConsolidationValue);
+            consolidationValues.AddMethod = AddConsolidationValue;
         }
 
         #endregion

@@ -129,7 +129,7 @@ namespace Quarovan.WTIStability.Data.Geo
 
         /// <summary>
         /// The validate method (method with the ValidateAttribute custom attribute) will be extracted
-        /// and validation will occur during <see cref="StandardValidator"/> Validation
+        /// and validation will occur during <see cref="Validator"/> Validation
         /// </summary>
         [Validate]
         public ValidationResult[] Validate()
@@ -147,9 +147,9 @@ namespace Quarovan.WTIStability.Data.Geo
         }
 
         /// <summary>
-        /// Gets the <see cref="GeometryBounds"/> from the <see cref="GeometryObject.Geometry"/>.
+        /// Gets the <see cref="GeometryBounds"/> from the <see cref="Geometry"/>.
         /// </summary>
-        /// <returns>The <see cref="GeometryBounds"/> as defined in the <see cref="GeometryObject.Geometry"/> property.</returns>
+        /// <returns>The <see cref="GeometryBounds"/> as defined in the <see cref="Geometry"/> property.</returns>
         public override GeometryBounds GetGeometryBounds()
         {
             // Bounds come from the point set's geometry, which the setters keep equal to this

@@ -102,12 +102,12 @@ namespace Quarovan.WTIStability.Data.Geo
             {
                 // Each X must exceed the previous one by at least 0.001; for example 10.0000 then
                 // 10.0005 is not ascending.
-                if (points[j].X < points[j - 1].X + 0.001)
+                if (points[j].X < points[j - 1].X + GeometryConstants.Accuracy)
                 {
                     // Two points within 0.001 in both X and Z count as a duplicate and are
                     // accepted.
-                    if (Math.Abs(points[j].X - points[j - 1].X) < 0.001 &&
-                        Math.Abs(points[j].Z - points[j - 1].Z) < 0.001)
+                    if (Math.Abs(points[j].X - points[j - 1].X) < GeometryConstants.Accuracy &&
+                        Math.Abs(points[j].Z - points[j - 1].Z) < GeometryConstants.Accuracy)
                     {
                         // This check changes its input: the duplicate is snapped onto the previous
                         // point's coordinates, so validating moves geometry points.

@@ -33,7 +33,7 @@ namespace Quarovan.WTIStability.Data.Geo
         /// <summary>
         /// Default unit weight of water in kN/m3, used to turn head above a point into pressure.
         /// </summary>
-        private double unitWeight = 9.81;
+        private double unitWeight = GeometryConstants.VolumicWeightOfWater;
         private readonly List<WaternetLine> waternetLineList = new List<WaternetLine>();
 
         public Waternet()
@@ -131,9 +131,9 @@ namespace Quarovan.WTIStability.Data.Geo
             return double.MinValue;
         }
 
-        private double IntersectHeadLine(double aXCoord, IntersectWaterLine aWaterLineIndex)
+        private double IntersectHeadLine(double aXCoord, IntersectWaterLine aWaterLine)
         {
-            var workingLine = aWaterLineIndex.HeadLine.CalcPoints;
+            var workingLine = aWaterLine.HeadLine.CalcPoints;
 
             for (var i = 0; i < workingLine.Count - 1; i++)
             {
@@ -169,16 +169,16 @@ namespace Quarovan.WTIStability.Data.Geo
                     {
                         // Crossings within 0.001 of one already found are dropped, so a vertical
                         // passing a shared vertex of two segments counts once.
-                        if (!intersectPoints.Exists(x => Math.Abs(x.Z - referencePoint[1]) < 0.001))
+                        if (!intersectPoints.Exists(x => Math.Abs(x.Z - referencePoint[1]) < GeometryConstants.Accuracy))
                         {
-                            IntersectWaterLine IntersectPoint = new IntersectWaterLine
+                            IntersectWaterLine intersectPoint = new IntersectWaterLine
                                 {
                                     Z = referencePoint[1],
                                     WaterLine = WaternetLineList[i],
                                     HeadLine = WaternetLineList[i].HeadLine,
                                     IsPhreatic = false
                                 };
-                            intersectPoints.Add(IntersectPoint);
+                            intersectPoints.Add(intersectPoint);
                         }
                     }
                 }
@@ -201,16 +201,16 @@ namespace Quarovan.WTIStability.Data.Geo
                     Double[] referencePoint = new Double[2];
                     if (GeometryData.CheckIfIntersect(line1P1, line1P2, line2P1, line2P2, ref referencePoint))
                     {
-                        if (!intersectPoints.Exists(x => Math.Abs(x.Z - referencePoint[1]) < 0.001))
+                        if (!intersectPoints.Exists(x => Math.Abs(x.Z - referencePoint[1]) < GeometryConstants.Accuracy))
                         {
-                            IntersectWaterLine IntersectPoint = new IntersectWaterLine
+                            IntersectWaterLine intersectPoint = new IntersectWaterLine
                                 {
                                     Z = referencePoint[1],
                                     WaterLine = WaternetLineList[i],
                                     HeadLine = WaternetLineList[i].HeadLine,
                                     IsPhreatic = false
                                 };
-                            intersectPoints.Add(IntersectPoint);
+                            intersectPoints.Add(intersectPoint);
                         }
                     }
                 }
@@ -242,9 +242,7 @@ namespace Quarovan.WTIStability.Data.Geo
                 {
                     headLevel = x.HeadLine.GetZatX(aXCoord);
 
-                    var directPorePressure = ((double) (headLevel - aZCoord))*UnitWeight;
-
-                    return directPorePressure;
+                    return (headLevel - aZCoord)*UnitWeight;
                 }
             }
 
@@ -271,7 +269,7 @@ namespace Quarovan.WTIStability.Data.Geo
             {
                 topPresent = true;
                 zTop = intersectPoints[indexOfNewPoint + 1].Z;
-                if (intersectPoints[indexOfNewPoint + 1].IsPhreatic == false)
+                if (!intersectPoints[indexOfNewPoint + 1].IsPhreatic)
                 {
                     hTop = IntersectHeadLine(aXCoord, intersectPoints[indexOfNewPoint + 1]);
                 }
@@ -287,7 +285,7 @@ namespace Quarovan.WTIStability.Data.Geo
             {
                 botPresent = true;
                 zBot = intersectPoints[indexOfNewPoint - 1].Z;
-                if (intersectPoints[indexOfNewPoint - 1].IsPhreatic == false)
+                if (!intersectPoints[indexOfNewPoint - 1].IsPhreatic)
                 {
                     hBot = IntersectHeadLine(aXCoord, intersectPoints[indexOfNewPoint - 1]);
                 }
@@ -297,7 +295,7 @@ namespace Quarovan.WTIStability.Data.Geo
                 }
             }
 
-            if (topPresent && botPresent != false)
+            if (topPresent && botPresent)
             {
                 // Head is linear in depth between the two lines; for zBot 0, hBot 2, zTop 4, hTop
                 // 6 and aZCoord 1 the head is 3.
@@ -310,9 +308,7 @@ namespace Quarovan.WTIStability.Data.Geo
                 // pressure.
                 headLevel = hTop;
             }
-            var porePressure = (headLevel - aZCoord)*UnitWeight;
-
-            return porePressure;
+            return (headLevel - aZCoord)*UnitWeight;
         }
     }
 }
