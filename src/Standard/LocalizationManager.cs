@@ -164,8 +164,8 @@ namespace Quarovan.WTIStability.Data.Standard
                 if (node.Attributes == null) throw new ArgumentException("node has no attributes");
                 // Every Translation element needs an ID attribute, because reading Value from a
                 // missing one throws.
-                var  valueAttribute = node.Attributes["ID"];
-                var id = valueAttribute.Value;
+                var idAttribute = node.Attributes["ID"];
+                var id = idAttribute.Value;
                 var info = new TranslateInfo();
                 info.Id = id;
                 foreach (LanguageType language in Enum.GetValues(typeof(LanguageType)))

@@ -77,16 +77,16 @@ namespace Quarovan.WTIStability.Data.Standard
                         if (propertyValue is IList)
                         {
                             var theList = propertyValue as IList;
-                            foreach (var item1 in theList)
+                            foreach (var listItem in theList)
                             {
                                 if (translateText == null)
                                 {
-                                    list.AddRange(attribute.Validate(source, item1, property.Name, unitType));
+                                    list.AddRange(attribute.Validate(source, listItem, property.Name, unitType));
                                 }
                                 else
                                 {
                                     list.AddRange(attribute.Validate(source,
-                                                                     item1,
+                                                                     listItem,
                                                                      translateText.Replace("\\n", " "),
                                                                      unitType));
                                 }
